@@ -329,6 +329,7 @@ namespace UpdateDB_WC
         {
             // Every connection in this form uses these fixed settings; only the database path
             // varies.
+            fbcsbConnect.DataSource = "localhost";
             fbcsbConnect.Database = pathToTrgetDb;
             fbcsbConnect.UserID = "SYSDBA";
             fbcsbConnect.Password = "masterkey";
@@ -402,8 +403,9 @@ namespace UpdateDB_WC
                     // Выполняем парсинг скрипта, заполняем коллекцию Results.
                     script.Parse();
 
-                    // Создаем объект пакетного выполнения, его конструктор принимает 2 параметра:
-                    FirebirdSql.Data.Isql.FbBatchExecution fbBat = new FirebirdSql.Data.Isql.FbBatchExecution(con, script);
+                    // Создаем объект пакетного выполнения на соединении и добавляем в него разобранный скрипт:
+                    FirebirdSql.Data.Isql.FbBatchExecution fbBat = new FirebirdSql.Data.Isql.FbBatchExecution(con);
+                    fbBat.AppendSqlStatements(script);
                     // Запускаем выполнение скрипта командой Execute. При необходимости обработки ошибок передаем в качестве 1 параметра значение true.
                     try
                     {
