@@ -156,6 +156,7 @@ expect_upgraded() {
 test_upgrade() {
     setup 1 || return
     update
+    expect "boxes shown, the generators' and the last" "$shown" 2
     expect_upgraded
 }
 
