@@ -270,8 +270,8 @@ namespace UpdateDB_WC
                 FileInfo fiTrget = new FileInfo(pathToTrgetDb);
                 // Only the *.gdb files of the database folder are backed up and restored. Other
                 // files there are left alone.
-                result = copyAllFiles(fiTrget.DirectoryName, archivePath + "\\db", "*.gdb");
-                result = copyAllFiles(pathToDestReport, archivePath + "\\reports", "*.*");
+                result &= copyAllFiles(fiTrget.DirectoryName, archivePath + "\\db", "*.gdb");
+                result &= copyAllFiles(pathToDestReport, archivePath + "\\reports", "*.*");
                 if (!(result))
                 {
                     MessageBox.Show("Ошибка при создании резервной копии данных. Выйдите из программы. Перезагрузите компьютер. И попробуйте еще раз.");
@@ -282,10 +282,10 @@ namespace UpdateDB_WC
                     //копируем файлы dll и exe
                     result = updateReports(pathToSrcReport, pathToDestReport);
 
-                    result = updateLib(pathToSrcLib, pathToDestLib);
+                    result &= updateLib(pathToSrcLib, pathToDestLib);
 
                     //запускаем скрипты на целевой базе
-                    result = executeUpdateScripts(pathToTrgetDb, pathToScripts);
+                    result &= executeUpdateScripts(pathToTrgetDb, pathToScripts);
 
                     // Restore copies archived files back by name. Files the update added that have
                     // no archived counterpart stay in place.
@@ -308,10 +308,11 @@ namespace UpdateDB_WC
                         FirebirdSql.Data.FirebirdClient.FbConnectionStringBuilder fbcsbConnect = new FirebirdSql.Data.FirebirdClient.FbConnectionStringBuilder();
                         configConnection(pathToTrgetDb, fbcsbConnect);
                         FirebirdSql.Data.FirebirdClient.FbConnection con = new FirebirdSql.Data.FirebirdClient.FbConnection(fbcsbConnect.ToString());
-                        // Parsed with the current culture. When parsing fails, TryParse writes 0
-                        // rather than keeping the -1 start value, and 0 is recorded.
+                        // Parsed with a dot as the decimal separator, whatever the culture. When
+                        // parsing fails, TryParse writes 0 rather than keeping the -1 start value,
+                        // and 0 is recorded.
                         double imaxVersion = -1;
-                        double.TryParse(dataBaseNextVersion, out imaxVersion);
+                        double.TryParse(dataBaseNextVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out imaxVersion);
                         Delphin.DataModels.ParamValues paramValues = new Delphin.DataModels.ParamValues();
                         string newVersion = setVersionInDataBase(imaxVersion, ref con, ref paramValues);
 
@@ -379,9 +380,9 @@ namespace UpdateDB_WC
                 {
                     FileInfo fil = scrPtFiles[i];
 
-                    // OpenText reads UTF-8 unless a byte order mark says otherwise, so scripts
+                    // ReadAllText reads UTF-8 unless a byte order mark says otherwise, so scripts
                     // must be saved that way.
-                    string strSQLScript = fil.OpenText().ReadToEnd();
+                    string strSQLScript = File.ReadAllText(fil.FullName);
 
                     FirebirdSql.Data.FirebirdClient.FbConnection con = new FirebirdSql.Data.FirebirdClient.FbConnection(fbcsbConnect.ToString());
                     try
@@ -399,16 +400,16 @@ namespace UpdateDB_WC
 
                     }
 
-                    FbScript script = new FbScript(strSQLScript);
-                    // Выполняем парсинг скрипта, заполняем коллекцию Results.
-                    script.Parse();
-
-                    // Создаем объект пакетного выполнения на соединении и добавляем в него разобранный скрипт:
-                    FirebirdSql.Data.Isql.FbBatchExecution fbBat = new FirebirdSql.Data.Isql.FbBatchExecution(con);
-                    fbBat.AppendSqlStatements(script);
-                    // Запускаем выполнение скрипта командой Execute. При необходимости обработки ошибок передаем в качестве 1 параметра значение true.
                     try
                     {
+                        FbScript script = new FbScript(strSQLScript);
+                        // Выполняем парсинг скрипта, заполняем коллекцию Results.
+                        script.Parse();
+
+                        // Создаем объект пакетного выполнения на соединении и добавляем в него разобранный скрипт:
+                        FirebirdSql.Data.Isql.FbBatchExecution fbBat = new FirebirdSql.Data.Isql.FbBatchExecution(con);
+                        fbBat.AppendSqlStatements(script);
+                        // Запускаем выполнение скрипта командой Execute. При необходимости обработки ошибок передаем в качестве 1 параметра значение true.
                         fbBat.Execute(true);
                        
                     }
@@ -452,7 +453,7 @@ namespace UpdateDB_WC
             //сравниваем версии
             double dupdateVersion = -1;
             double ddataBaseVersion = -1;
-            double.TryParse(updateVersion, out dupdateVersion);
+            double.TryParse(updateVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dupdateVersion);
             double.TryParse(dataBaseVersion, out ddataBaseVersion);
 
             // Both sides are compared as doubles, so "3" and "3.0" match. Text that does not parse
@@ -506,10 +507,9 @@ namespace UpdateDB_WC
             }
             con.Close();
             FirebirdSql.Data.FirebirdClient.FbConnection.ClearPool(con);
-            string version = max.ToString();
-            // The date goes in as the current culture's short date text, so the server must accept
-            // that format.
-            sql = @"insert into BASEVERSION (VERSION,DATEUPDATE) values(" + version + ",'" + DateTime.Now.Date.ToShortDateString() + "')";
+            string version = max.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            // The date goes in as yyyy-MM-dd text, which the server reads the same in every culture.
+            sql = @"insert into BASEVERSION (VERSION,DATEUPDATE) values(" + version + ",'" + DateTime.Now.Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "')";
             con.Open();
             tran = con.BeginTransaction();
             if (Delphin.DataModels.DataModel.executeModifySql(ref con, ref tran, sql, ref paramValues))

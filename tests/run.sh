@@ -11,10 +11,11 @@ export MONO_IOMAP=all
 dotnet build "$tests/../src" -nologo -v q || exit 1
 passed=0 failed=0
 
-# Starts the exe in the folder $1 and waits for its window: sets pid and form. Mono keeps the
-# file dialog's last folder under HOME, so each test gives it its own.
+# Starts the exe in the folder $1, under the locale culture when set, and waits for its window:
+# sets pid and form. Mono keeps the file dialog's last folder under HOME, so each test gives it
+# its own.
 start() {
-    (cd "$1" && HOME=$t exec mono UpdateDB_WC.exe >/dev/null 2>&1) &
+    (cd "$1" && HOME=$t exec env ${culture:+LANG=$culture} mono UpdateDB_WC.exe >/dev/null 2>&1) &
     pid=$!
     form=
     for _ in $(seq 60); do
@@ -72,12 +73,14 @@ answer() {
 
 # Makes in the test's folder t an update package (pkg) beside a program folder (prog, with its
 # reports folder rep under /) and a database (db) at BASEVERSION $1, or without BASEVERSION
-# when $1 is empty; then starts the exe in the package.
+# when $1 is empty; $2 and $3, when given, are the package's versions in place of 1 and 2. Then
+# starts the exe in the package.
 setup() {
     pkg=$t/pkg prog=$t/$(basename "$t") rep=/_Delphin/Repfiles/$(basename "$t") db=$t/db/base.gdb
     mkdir -p "$pkg"/{scripts,zero,lib,reports,archive/{lib,db,reports}} "$prog" "$rep" "$t/db"
     chmod 777 "$t/db"
     cp "$bin"/* "$pkg"
+    sed -i "s/connectionString=\"1\" providerName=\"2\"/connectionString=\"${2:-1}\" providerName=\"${3:-2}\"/" "$pkg/UpdateDB_WC.exe.config"
     cp "$fixture/zero.sql" "$pkg/zero"
     cp "$fixture/upgrade.sql" "$pkg/scripts"
     echo new > "$pkg/lib/prog.exe"
@@ -142,7 +145,7 @@ test_refusal() {
 
 # The checks of an upgrade from version 1, which a zero update ends in too.
 expect_upgraded() {
-    expect version "$(query 'select max(VERSION) from BASEVERSION')" 2
+    expect version "$(query 'select max(VERSION) from BASEVERSION')" 2.0
     expect "id the script drew from GEN_CLIENT_ID" "$(query "select ID_CLIENT from CLIENT where NAME = 'added'")" 59
     expect "GEN_GOODS_ID of the empty table" "$(query 'select gen_id(GEN_GOODS_ID, 0) from RDB$DATABASE')" 10001
     expect "column added by the script" "$(query "select count(*) from RDB\$RELATION_FIELDS where RDB\$FIELD_NAME = 'PHONE'")" 1
@@ -163,7 +166,7 @@ test_upgrade() {
 test_other_version() {
     setup 5 || return
     update
-    expect version "$(query 'select max(VERSION) from BASEVERSION')" 5
+    expect version "$(query 'select max(VERSION) from BASEVERSION')" 5.0
     expect "program file" "$(cat "$prog/prog.exe")" old
 }
 
@@ -173,11 +176,42 @@ test_zero_update() {
     expect_upgraded
 }
 
+# A version with a dot and a date, under a culture that writes a decimal comma and the day first.
+test_fractional_versions() {
+    culture=fr_FR.UTF-8 setup 1.5 1.5 2.5 || return
+    update
+    expect version "$(query 'select max(VERSION) from BASEVERSION')" 2.5
+    expect "rows dated today" "$(query 'select count(*) from BASEVERSION where DATEUPDATE = current_date')" 1
+}
+
+# Nothing is copied or run when a part of the backup fails, even if the others succeed.
+test_backup_failure() {
+    setup 1 || return
+    rmdir "$pkg/archive/lib"
+    update
+    expect version "$(query 'select max(VERSION) from BASEVERSION')" 1.0
+    expect "program file" "$(cat "$prog/prog.exe")" old
+    expect report "$(cat "$rep/report.fr3")" old
+}
+
+# A program file that cannot be overwritten, as a running one on Windows, undoes the update.
+test_locked_program_file() {
+    setup 1 || return
+    chattr +i "$prog/prog.exe"
+    update
+    chattr -i "$prog/prog.exe"
+    expect version "$(query 'select max(VERSION) from BASEVERSION')" 1.0
+    expect "column added by the script" "$(query "select count(*) from RDB\$RELATION_FIELDS where RDB\$FIELD_NAME = 'PHONE'")" 0
+    expect report "$(cat "$rep/report.fr3")" old
+}
+
+# One script fails when run and one cannot be parsed.
 test_restore() {
     setup 1 || return
     cp "$fixture/broken.sql" "$pkg/scripts"
+    echo 'CRAETE TABLE TYPO (A integer);' > "$pkg/scripts/typo.sql"
     update
-    expect version "$(query 'select max(VERSION) from BASEVERSION')" 1
+    expect version "$(query 'select max(VERSION) from BASEVERSION')" 1.0
     expect "column added by the good script" "$(query "select count(*) from RDB\$RELATION_FIELDS where RDB\$FIELD_NAME = 'PHONE'")" 0
     expect "program file" "$(cat "$prog/prog.exe")" old
 }
@@ -187,7 +221,10 @@ run "without a database chosen the update is refused" test_refusal
 run "a database at version 1 is upgraded to 2" test_upgrade
 run "a database at another version is refused" test_other_version
 run "a database without BASEVERSION gets the zero update first" test_zero_update
-run "a failing script brings the archived files back" test_restore
+run "versions with a dot are read and written under a decimal comma culture" test_fractional_versions
+run "a failed backup stops the update" test_backup_failure
+run "a program file that cannot be replaced brings the archived files back" test_locked_program_file
+run "a failing or unparsable script brings the archived files back" test_restore
 
 echo "$passed passed, $failed failed"
 [ "$failed" -eq 0 ]
