@@ -11,9 +11,9 @@ export MONO_IOMAP=all
 dotnet build "$tests/../src" -nologo -v q || exit 1
 passed=0 failed=0
 
-# Starts the exe in the folder $1, under the locale culture when set, and waits for its window:
-# sets pid and form. Mono keeps the file dialog's last folder under HOME, so each test gives it
-# its own.
+# Starts the exe in the folder $1, with LANG=$culture when culture is set, and waits for its
+# window: sets pid and form. Mono keeps the file dialog's last folder under HOME, so each test
+# gives it its own.
 start() {
     (cd "$1" && HOME=$t exec env ${culture:+LANG=$culture} mono UpdateDB_WC.exe >/dev/null 2>&1) &
     pid=$!
