@@ -346,10 +346,10 @@ namespace UpdateDB_WC
             return result;
         }
 
-        private static bool updateReports(string pathToSrcLib, string pathToDestLib)
+        private static bool updateReports(string pathToSrcReport, string pathToDestReport)
         {
             bool result = true;
-            result = copyAllFiles(pathToSrcLib, pathToDestLib, "*.*");
+            result = copyAllFiles(pathToSrcReport, pathToDestReport, "*.*");
             return result;
 
         }
@@ -527,15 +527,15 @@ namespace UpdateDB_WC
         /// копирует все файлы из одного каталога в другой
         /// возвращает true, если успешно
         /// </summary>
-        /// <param name="pathToSrcLib">путь к источнику</param>
-        /// <param name="pathToDestLib">путь к приемнику</param>
-        private static bool copyAllFiles(string pathToSrcLib, string pathToDestLib, string filepattern)
+        /// <param name="pathToSrcDir">путь к источнику</param>
+        /// <param name="pathToDestDir">путь к приемнику</param>
+        private static bool copyAllFiles(string pathToSrcDir, string pathToDestDir, string filepattern)
         {
             // Flat copy of matching files, with subfolders ignored and existing files overwritten.
             // A missing source gives false and an empty one gives true. The first exception stops
             // the loop and returns false, leaving files already copied in place.
             bool result = true;
-            DirectoryInfo di = new DirectoryInfo(pathToSrcLib);
+            DirectoryInfo di = new DirectoryInfo(pathToSrcDir);
             if (di.Exists)
             {
                 try
@@ -543,10 +543,10 @@ namespace UpdateDB_WC
                     FileInfo[] fi = di.GetFiles(filepattern);
                     for (int i = 0; i < fi.Length; i++)
                     {
-                        FileInfo fiXoP = fi[i];
-                        string pathToDestXxP = System.IO.Path.Combine(pathToDestLib, fiXoP.Name);
+                        FileInfo file = fi[i];
+                        string pathToDestFile = System.IO.Path.Combine(pathToDestDir, file.Name);
 
-                        fiXoP.CopyTo(pathToDestXxP, true);
+                        file.CopyTo(pathToDestFile, true);
 
                     }
                 }
