@@ -374,11 +374,11 @@ namespace UpdateDB_WC
             DirectoryInfo dirScrp = new DirectoryInfo(pathToScripts);
             if (dirScrp.Exists)
             {
-                FileInfo[] scrPtFiles = dirScrp.GetFiles();
+                FileInfo[] scriptFiles = dirScrp.GetFiles();
 
-                for (int i = 0; i < scrPtFiles.Length; i++)
+                for (int i = 0; i < scriptFiles.Length; i++)
                 {
-                    FileInfo fil = scrPtFiles[i];
+                    FileInfo fil = scriptFiles[i];
 
                     // ReadAllText reads UTF-8 unless a byte order mark says otherwise, so scripts
                     // must be saved that way.
