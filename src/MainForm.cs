@@ -113,7 +113,7 @@ namespace UpdateDB_WC
                 // Upper-cased so the built names read ID_<TABLE> and GEN_<TABLE>_ID.
                 string newGenValue = getMaxValueIdForTable(alTable[i].ToString().ToUpper());
                 IList<string> tableErrors;
-                updateRow(con, alTable[i].ToString().ToUpper(), newGenValue, out tableErrors);
+                setGeneratorValue(con, alTable[i].ToString().ToUpper(), newGenValue, out tableErrors);
                 foreach (string s in tableErrors)
                 {
                     errors.Add(s);
@@ -205,7 +205,7 @@ namespace UpdateDB_WC
         /// установить для таблицы значение генератора ID
         /// </summary>
         /// <param name="connect"></param>
-        private static void updateRow(FirebirdSql.Data.FirebirdClient.FbConnection connect, string tablename, string newGenValue, out IList<string> errors)
+        private static void setGeneratorValue(FirebirdSql.Data.FirebirdClient.FbConnection connect, string tablename, string newGenValue, out IList<string> errors)
         {
             // Precondition: connect is closed on entry. The SET GENERATOR runs in its own
             // transaction. On error the message is collected and the transaction rolled back, and
