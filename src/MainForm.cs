@@ -311,10 +311,10 @@ namespace UpdateDB_WC
                         // Parsed with a dot as the decimal separator, whatever the culture. When
                         // parsing fails, TryParse writes 0 rather than keeping the -1 start value,
                         // and 0 is recorded.
-                        double imaxVersion = -1;
-                        double.TryParse(dataBaseNextVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out imaxVersion);
+                        double nextVersion = -1;
+                        double.TryParse(dataBaseNextVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out nextVersion);
                         Delphin.DataModels.ParamValues paramValues = new Delphin.DataModels.ParamValues();
-                        string newVersion = setVersionInDataBase(imaxVersion, ref con, ref paramValues);
+                        string newVersion = setVersionInDataBase(nextVersion, ref con, ref paramValues);
 
                     }
                 }
