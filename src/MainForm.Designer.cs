@@ -66,7 +66,7 @@ namespace UpdateDB_WC
             this.btnDbDir.TabIndex = 2;
             this.btnDbDir.Text = "...";
             this.btnDbDir.UseVisualStyleBackColor = true;
-            this.btnDbDir.Click += new System.EventHandler(this.button1_Click_1);
+            this.btnDbDir.Click += new System.EventHandler(this.btnDbDir_Click);
             // 
             // btnLibDir
             // 

@@ -563,7 +563,7 @@ namespace UpdateDB_WC
         /// Database picker. dbTargetFileName is taken even if the file is missing, while
         /// dbTargetDirName is set only when it exists.
         /// </summary>
-        private void button1_Click_1(object sender, EventArgs e)
+        private void btnDbDir_Click(object sender, EventArgs e)
         {
             //Set the dafault file type and filter
             dlg.DefaultExt = ".*";
