@@ -47,7 +47,7 @@ namespace UpdateDB_WC
             this.btnUpdate.TabIndex = 0;
             this.btnUpdate.Text = "Обновление";
             this.btnUpdate.UseVisualStyleBackColor = true;
-            this.btnUpdate.Click += new System.EventHandler(this.button1_Click);
+            this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
             // 
             // txtDbFilePath
             // 

@@ -18,7 +18,7 @@ namespace UpdateDB_WC
         protected const string sqltextForGetAllTable = @"select s.tablename from SQLFIELDSINFOARRAY s group by s.tablename";
 
         /// <summary>
-        /// Filled by the two file pickers. button1_Click refuses to start while the database path
+        /// Filled by the two file pickers. btnUpdate_Click refuses to start while the database path
         /// or the program folder is still empty.
         /// </summary>
         private string dbTargetFileName = null;
@@ -33,7 +33,7 @@ namespace UpdateDB_WC
         /// <summary>
         /// Upgrade button handler; both pickers must have been used first.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnUpdate_Click(object sender, EventArgs e)
         {
             System.IO.FileInfo fi=new FileInfo(Application .ExecutablePath);
             string pathToSrcLib = fi.DirectoryName + "\\lib";
