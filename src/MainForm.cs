@@ -585,9 +585,6 @@ namespace UpdateDB_WC
                     DirectoryInfo di = new DirectoryInfo(fi.DirectoryName);
                     if (di.Exists) 
                     {
-                        string name = di.Name;//имя
-                        string nameParent = di.Parent != null ? di.Parent.Name : string.Empty;
-                        string nameRoot = di.Root.Name;
                         dbTargetDirName = fi.DirectoryName;
                     }
                 }
@@ -623,9 +620,6 @@ namespace UpdateDB_WC
                     DirectoryInfo di = new DirectoryInfo(fi.DirectoryName);
                     if (di.Exists)
                     {
-                        string name = di.Name;//имя
-                        string nameParent = di.Parent != null ? di.Parent.Name : string.Empty;
-                        string nameRoot = di.Root.Name;
                         libTargetDirName = fi.DirectoryName;
                     }
                 }
