@@ -55,7 +55,6 @@ namespace UpdateDB_WC
             // folder's last name. For a program in C:\Prog\App this gives
             // C:\_Delphin\Repfiles\App.
             string pathToDestReport = dirPotok.Root + "_Delphin" + "\\Repfiles\\" + dirPotok.Name;
-            string dataBaseNextVersion = string.Empty;
 
             FirebirdSql.Data.FirebirdClient.FbConnectionStringBuilder fbcsbConnect = new FirebirdSql.Data.FirebirdClient.FbConnectionStringBuilder();
             configConnection(dbTargetFileName, fbcsbConnect);
@@ -314,7 +313,7 @@ namespace UpdateDB_WC
                         double nextVersion = -1;
                         double.TryParse(dataBaseNextVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out nextVersion);
                         Delphin.DataModels.ParamValues paramValues = new Delphin.DataModels.ParamValues();
-                        string newVersion = setVersionInDataBase(nextVersion, ref con, ref paramValues);
+                        setVersionInDataBase(nextVersion, ref con, ref paramValues);
 
                     }
                 }
