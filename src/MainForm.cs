@@ -339,17 +339,13 @@ namespace UpdateDB_WC
 
         private static bool updateLib(string pathToSrcLib, string pathToDestLib)
         {
-            bool result = true;
             //копируем файлы dll и exe
-            result = copyAllFiles(pathToSrcLib, pathToDestLib, "*.*");
-            return result;
+            return copyAllFiles(pathToSrcLib, pathToDestLib, "*.*");
         }
 
         private static bool updateReports(string pathToSrcReport, string pathToDestReport)
         {
-            bool result = true;
-            result = copyAllFiles(pathToSrcReport, pathToDestReport, "*.*");
-            return result;
+            return copyAllFiles(pathToSrcReport, pathToDestReport, "*.*");
 
         }
 
